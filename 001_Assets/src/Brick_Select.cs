@@ -1,0 +1,78 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Brick_Select : MonoBehaviour
+{
+	public Transform Selector;
+	public Vector3 select_pos = new Vector3(0,0,0);
+	public int brick_num;
+	public Transform spawner;
+	public Transform PlayerC;
+
+	// Screen Fix 
+
+	public float sf_width;
+	public float sf_height;
+	public float s_width;
+	public float s_height;
+
+	public void Start() {
+		s_width = Screen.width;
+		s_height = Screen.height;
+		sf_width = s_width / 1280;
+		sf_height = s_height / 720;
+	}
+
+	public void Update () {
+		if (PlayerC.GetComponent<Player_Control_v2>().store_av == false) {
+			int touchCount = Input.touchCount;
+			Touch lastTouch = default(Touch);
+			if (touchCount >= 1) {
+				lastTouch = Input.GetTouch(0);
+			}
+			Touch currentTouch = default(Touch);
+			if (touchCount > 1) {
+				currentTouch = Input.GetTouch(1);
+			}
+			
+			if (spawner.GetComponent<spawn_map_v2>().inventory_open == false) {
+				
+				// Touch Control
+				
+				if (lastTouch.position.x <= Screen.width - 180 * sf_width && lastTouch.position.x >= 180 * sf_width && lastTouch.position.y >= 150 * sf_height && lastTouch.position.y <= Screen.height - 100 * sf_height)
+				{
+					if (lastTouch.phase == TouchPhase.Ended)
+						{
+							Ray ray = Camera.main.ScreenPointToRay(lastTouch.position);
+							RaycastHit hit = new RaycastHit();
+						if (Physics.Raycast(ray, out hit)) {
+							select_pos = hit.point;
+							select_pos.z = -0.6f;
+							round_pos();
+						}
+					}
+				}
+				if (currentTouch.position.x >= 180 * sf_width && currentTouch.position.x <= Screen.width - 180 * sf_width && currentTouch.position.y >= 150 * sf_height && currentTouch.position.y <= Screen.height - 100 * sf_height)
+				{
+					if (currentTouch.phase == TouchPhase.Ended)
+						{
+							Ray ray2 = Camera.main.ScreenPointToRay(currentTouch.position);
+							RaycastHit hit2 = new RaycastHit();
+						if (Physics.Raycast(ray2, out hit2)) {
+							select_pos = hit2.point;
+							select_pos.z = -0.6f;
+							round_pos();
+						}
+					}
+				}
+			}
+		}
+	}
+
+	public void round_pos() {
+		select_pos.x = Mathf.Round(Mathf.Round(select_pos.x*10)/10);
+		select_pos.y = Mathf.Round(select_pos.y);
+		Selector.position = select_pos;
+		brick_num = (int)((select_pos.x - 1) + (50*select_pos.y));
+	}
+}
