@@ -73,6 +73,21 @@ public class Brick_Select : MonoBehaviour
 		select_pos.x = Mathf.Round(Mathf.Round(select_pos.x*10)/10);
 		select_pos.y = Mathf.Round(select_pos.y);
 		Selector.position = select_pos;
-		brick_num = (int)((select_pos.x - 1) + (50*select_pos.y));
+		brick_num = (int)((select_pos.x - 1) - (50*select_pos.y));
+		hand_on();
+	}
+
+	// The brick the miner touches on the selected side is mined; block is that side, as Animate reads it.
+	public void hand_on() {
+		Player_Control_v2 miner = PlayerC.GetComponent<Player_Control_v2>();
+		Transform[] sides = {miner.right_object, miner.left_object, miner.down_object, miner.up_object};
+		bool[] touching = {miner.touching_right, miner.touching_left, miner.touching_ground, miner.touching_up};
+		for (int side = 0; side < 4; side++) {
+			if (miner.can_mine && touching[side] && sides[side] != null && sides[side].GetComponent<Brick_Control>() != null && sides[side].GetComponent<Brick_Control>().brick_num == brick_num) {
+				sides[side].GetComponent<Brick_Control>().being_mined = true;
+				miner.mining = true;
+				miner.block = side + 1;
+			}
+		}
 	}
 }

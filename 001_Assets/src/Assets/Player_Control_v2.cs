@@ -291,6 +291,7 @@ public class Player_Control_v2 : MonoBehaviour {
 	
 		Ladder();
 	
+		Computer_Move();
 	
 	}
 	
@@ -570,6 +571,9 @@ public class Player_Control_v2 : MonoBehaviour {
 		        {	
 		        	if(spawner.GetComponent<spawn_map_v2>().money >= spawner.GetComponent<spawn_map_v2>().Inventory_Cost[16])
 					{
+						spawner.GetComponent<spawn_map_v2>().Inventory[16] = spawner.GetComponent<spawn_map_v2>().Inventory[16] + 1;
+						spawner.GetComponent<spawn_map_v2>().money = spawner.GetComponent<spawn_map_v2>().money -
+						spawner.GetComponent<spawn_map_v2>().Inventory_Cost[16];
 					}
 			    }
 			    
@@ -582,6 +586,9 @@ public class Player_Control_v2 : MonoBehaviour {
 		        {	
 		        	if(spawner.GetComponent<spawn_map_v2>().money >= spawner.GetComponent<spawn_map_v2>().Inventory_Cost[15])
 					{
+						spawner.GetComponent<spawn_map_v2>().Inventory[15] = spawner.GetComponent<spawn_map_v2>().Inventory[15] + 1;
+						spawner.GetComponent<spawn_map_v2>().money = spawner.GetComponent<spawn_map_v2>().money -
+						spawner.GetComponent<spawn_map_v2>().Inventory_Cost[15];
 					}
 			    }
 			    
@@ -615,6 +622,11 @@ public class Player_Control_v2 : MonoBehaviour {
 		        {	
 		        	if(spawner.GetComponent<spawn_map_v2>().money >= spawner.GetComponent<spawn_map_v2>().Inventory_Cost[17])
 					{
+						spawner.GetComponent<spawn_map_v2>().max_inventory = spawner.GetComponent<spawn_map_v2>().max_inventory + 5;
+						spawner.GetComponent<spawn_map_v2>().Inventory[0] = spawner.GetComponent<spawn_map_v2>().Inventory[0] + 5;
+						spawner.GetComponent<spawn_map_v2>().Inventory[17] = spawner.GetComponent<spawn_map_v2>().max_inventory;
+						spawner.GetComponent<spawn_map_v2>().money = spawner.GetComponent<spawn_map_v2>().money -
+						spawner.GetComponent<spawn_map_v2>().Inventory_Cost[17];
 					}
 			    }
 			    
@@ -627,6 +639,9 @@ public class Player_Control_v2 : MonoBehaviour {
 		        {	
 		        	if(spawner.GetComponent<spawn_map_v2>().pickaxe_strength <= 3.5f && spawner.GetComponent<spawn_map_v2>().money >= spawner.GetComponent<spawn_map_v2>().Inventory_Cost[19])
 					{
+						spawner.GetComponent<spawn_map_v2>().pickaxe_strength = spawner.GetComponent<spawn_map_v2>().pickaxe_strength + 0.5f;
+						spawner.GetComponent<spawn_map_v2>().money = spawner.GetComponent<spawn_map_v2>().money -
+						spawner.GetComponent<spawn_map_v2>().Inventory_Cost[19];
 					}
 			    }
 			    
@@ -639,6 +654,9 @@ public class Player_Control_v2 : MonoBehaviour {
 		        {	
 		        	if(spawner.GetComponent<spawn_map_v2>().money >= spawner.GetComponent<spawn_map_v2>().Inventory_Cost[18])
 					{
+						spawner.GetComponent<spawn_map_v2>().Inventory[18] = spawner.GetComponent<spawn_map_v2>().Inventory[18] + 1;
+						spawner.GetComponent<spawn_map_v2>().money = spawner.GetComponent<spawn_map_v2>().money -
+						spawner.GetComponent<spawn_map_v2>().Inventory_Cost[18];
 					}
 			    }
 			    
@@ -656,6 +674,9 @@ public class Player_Control_v2 : MonoBehaviour {
 		        {	
 		        	if(spawner.GetComponent<spawn_map_v2>().money >= spawner.GetComponent<spawn_map_v2>().Inventory_Cost[14])
 					{
+						spawner.GetComponent<spawn_map_v2>().Inventory[14] = spawner.GetComponent<spawn_map_v2>().Inventory[14] + 1;
+						spawner.GetComponent<spawn_map_v2>().money = spawner.GetComponent<spawn_map_v2>().money -
+						spawner.GetComponent<spawn_map_v2>().Inventory_Cost[14];
 					}
 			    }
 			    
@@ -1200,6 +1221,7 @@ public class Player_Control_v2 : MonoBehaviour {
 			teleport_angles.x = -90;
 			_teleport.transform.eulerAngles = teleport_angles;
 			_teleport.transform.parent = transform;
+			teleport = true;
 			}
     	}
 	
