@@ -109,6 +109,7 @@ public static class Game
 	}
 
 	// An empty root; its drill clears the shaft below it, and its platform rides the shaft.
+	// The drill sits behind the platform and the miner (z 0.4), so that it meets only the bricks.
 	static Transform Elevator(string name, int length)
 	{
 		GameObject root = Engine.Prefab(name);
