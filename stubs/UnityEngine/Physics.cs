@@ -89,7 +89,7 @@ namespace UnityEngine
 				if (rb.useGravity) rb.velocity.y -= 9.81f * dt;
 				// A body standing on this one rides it.
 				List<BoxCollider> riders = bodies.FindAll(r => r != body && Math.Abs(r.min.y - body.max.y) < 0.01f
-					&& Overlap(new Vector3(r.min.x, 0, r.min.z), new Vector3(r.max.x, 1, r.max.z), new Vector3(body.min.x, 0, body.min.z), new Vector3(body.max.x, 1, body.max.z), 0));
+					&& r.min.x < body.max.x && r.max.x > body.min.x && r.min.z < body.max.z && r.max.z > body.min.z);
 				Vector3 before = body.transform.position;
 				Vector3 left = Move(body, rb.velocity * dt, solids, riders);
 				for (int axis = 0; axis < 3; axis++) if (left[axis] == 0) rb.velocity[axis] = 0;
