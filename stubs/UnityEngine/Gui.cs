@@ -38,14 +38,15 @@ namespace UnityEngine
 		internal static readonly HashSet<int> taken = new HashSet<int>();
 
 		static void Draw(string kind, Rect rect, string label) { Engine.drawn.Add(kind + " " + rect + " " + label); }
+		static string Name(Texture image) { return image == null ? "" : image.name; }
 
-		public static void Box(Rect position, Texture image, GUIStyle style) { Draw("Box", position, image == null ? "" : image.name); }
+		public static void Box(Rect position, Texture image, GUIStyle style) { Draw("Box", position, Name(image)); }
 		public static void Box(Rect position, string text, GUIStyle style) { Draw("Box", position, "\"" + text + "\""); }
-		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { Draw("DrawTexture", position, image == null ? "" : image.name); }
+		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { Draw("DrawTexture", position, Name(image)); }
 
 		public static bool Button(Rect position, Texture image, GUIStyle style)
 		{
-			Draw("Button", position, image == null ? "" : image.name);
+			Draw("Button", position, Name(image));
 			return Pressed(position);
 		}
 

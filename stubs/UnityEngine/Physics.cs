@@ -80,7 +80,7 @@ namespace UnityEngine
 
 		internal static void Step()
 		{
-			List<BoxCollider> boxes = Boxes(), solids = boxes.FindAll(b => !b.isTrigger);
+			List<BoxCollider> solids = Boxes().FindAll(b => !b.isTrigger);
 			List<BoxCollider> bodies = solids.FindAll(b => b.rigidbody != null);
 			float dt = Time.deltaTime;
 			foreach (BoxCollider body in bodies)
