@@ -156,6 +156,10 @@ public static class Game
 		Camera camera = Make("Main Camera", new Vector3(10, 1.47f, -10), playerC.transform, false).AddComponent<Camera>();
 		camera.orthographic = true;
 		Transform store = Make("Store", new Vector3(10, 1, 0), null, false).transform;
+		// The mine's edges: its sides, from the floor to well above the surface, and its floor, as deep as the miner's box.
+		Box(Make("Left_Edge", new Vector3(0, -4.75f, 0), null, false), new Vector3(), new Vector3(1, 29.5f, 0.4f));
+		Box(Make("Right_Edge", new Vector3(51, -4.75f, 0), null, false), new Vector3(), new Vector3(1, 29.5f, 0.4f));
+		Box(Make("Floor", new Vector3(25.5f, -20, 0), null, false), new Vector3(), new Vector3(52, 1, 0.4f));
 		GameObject selector = new GameObject("Selector");
 		Brick_Select select = selector.AddComponent<Brick_Select>();
 		select.Selector = selector.transform;

@@ -36,7 +36,14 @@ public class MineTests : Play
 	}
 
 	[Fact]
-	public void TouchAreasMoveAndJump() { MoveInTheHole("hold " + Right + " N", "hold " + Left + " N", "tap " + Jump); }
+	public void TouchAreasMoveAndJump()
+	{
+		MoveInTheHole("hold " + Right + " N", "hold " + Left + " N", "tap " + Jump);
+		// The mine's right side stops him.
+		Do("hold " + Right + " 600");
+		Assert.InRange(At.x, 50.1f, 50.27f);
+		Assert.Equal(0.53f, At.y, 2);
+	}
 
 	[Fact]
 	public void KeysMoveAndJump() { MoveInTheHole("key Right N", "key Left N", "key Jump 1"); }
