@@ -39,7 +39,7 @@ public class MenuTests : Play
 		Assert.Equal(20000, save.Length);
 		for (int cell = 0; cell < 1000; cell++) Assert.Equal(Spawner.map[cell], int.Parse(save.Substring(cell * 2, 2)));
 		Assert.Equal(new[] { 20, 5, 5, 20, 10 }, new[] { Pairs(inventory, "00"), Pairs(inventory, "12"), Pairs(inventory, "13"), Pairs(inventory, "17"), Pairs(inventory, "19") });
-		Assert.Equal("0400116001", PlayerPrefs.GetString("Save_Lanterns"));
+		Assert.Equal("04-0116-01", PlayerPrefs.GetString("Save_Lanterns"));
 		Do("wait 155");
 		Assert.DoesNotContain("Check_Save", Screen());
 		Assert.Contains("Lantern_Texture", Screen());
@@ -51,9 +51,9 @@ public class MenuTests : Play
 	{
 		Do(LoadGame, "wait 5");
 		Assert.True(Spawner.main_menu);
-		// A shaft at x=17 with a ladder and a lantern in it, and a short elevator over a dug shaft at x=25.
+		// A shaft at x=17 with a ladder and a lantern in it, a short elevator over a dug shaft at x=25, and one on the grass at x=20.
 		LoadMine(new[] { 16, 5, 66, 5, 116, 5, 74, 5, 124, 5, 174, 5, 224, 5, 274, 5, 324, 5 },
-			new[] { 0, 23, 3, 2, 15, 1, 17, 25, 19, 15 }, 480, "17002", "17002", "25001");
+			new[] { 0, 23, 3, 2, 15, 1, 17, 25, 19, 15 }, 480, "17002", "17002", "2500120-01");
 		Assert.Contains("screen Loaded Game", output.ToString());
 		for (int round = 0; round < 2; round++)
 		{
@@ -62,7 +62,8 @@ public class MenuTests : Play
 			Assert.Equal(new Vector3(17, -2.03f, 0.4f).ToString(), Miner.Ladders[0].position.ToString());
 			Assert.Equal(new Vector3(17, -2, 0.4f).ToString(), Miner.laterns[2].position.ToString());
 			Assert.Equal(new Vector3(25, -1, 0).ToString(), Miner.Short_Ele[0].position.ToString());
-			Assert.Equal(new[] { 1, 1, 3 }, new[] { Miner.ladder_num, Miner.Short_num, Miner.latern_on });
+			Assert.Equal(new Vector3(20, 1, 0).ToString(), Miner.Short_Ele[1].position.ToString());
+			Assert.Equal(new[] { 1, 2, 3 }, new[] { Miner.ladder_num, Miner.Short_num, Miner.latern_on });
 			Assert.Equal(new[] { 480, 23, 2, 1, 25 }, new[] { Spawner.money, Spawner.Inventory[0], Spawner.Inventory[3], Spawner.Inventory[15], Spawner.max_inventory });
 			Assert.Equal(1.5f, Spawner.pickaxe_strength);
 			// Saved again, the scene is reloaded at the main menu and the save loaded once more.

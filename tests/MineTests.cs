@@ -67,6 +67,9 @@ public class MineTests : Play
 		Do("wait 30", BrickRight, "wait 5");
 		Assert.False(Miner.mining);
 		Assert.NotNull(BrickAt(21, 0));
+		// The settings screen's buttons over the coal below mine nothing.
+		Do(Settings, "tap 640 450", No, "tap 640 600");
+		Assert.False(Miner.mining);
 		Do("key Down 55");
 		Assert.Equal(new[] { 5, 0 }, new[] { Spawner.map[69], Spawner.Inventory[6] });
 	}
@@ -175,13 +178,19 @@ public class MineTests : Play
 	[Fact]
 	public void TeleportTakesTheMinerUpWithAFullBag()
 	{
-		LoadMine(new[] { 13, 5, 63, 5 }, new[] { 0, 0, 3, 20, 18, 1 });
-		Do("hold " + Right + " 70", "wait 30");
+		// A shaft two deep at x=22; he teleports from beside its wall while digging it, more than 10 from the surface.
+		LoadMine(new[] { 21, 5, 71, 5 }, new[] { 0, 0, 3, 20, 18, 1 });
+		Do("hold " + Right + " 230", BrickRight);
 		Assert.Equal(-1.47f, At.y, 2);
+		Assert.True(Miner.mining);
 		Do(Teleport, "wait 30");
 		Assert.Equal(10, At.x, 2);
 		Assert.Equal(0.53f, At.y, 2);
 		Assert.Equal(new[] { 0, 20 }, new[] { Spawner.Inventory[18], Spawner.Inventory[3] });
+		Do("hold " + Right + " 60");
+		Assert.True(At.x > 12.5f);
+		Do("hold " + Left + " 60");
+		Assert.True(At.x < 10.5f);
 	}
 
 	[Fact]

@@ -35,7 +35,7 @@ public class Brick_Select : MonoBehaviour
 				currentTouch = Input.GetTouch(1);
 			}
 			
-			if (spawner.GetComponent<spawn_map_v2>().inventory_open == false) {
+			if (spawner.GetComponent<spawn_map_v2>().inventory_open == false && spawner.GetComponent<spawn_map_v2>().settings == false) {
 				
 				// Touch Control
 				

@@ -171,6 +171,7 @@ public class Player_Control_v2 : MonoBehaviour {
 			rigidbody.velocity = new Vector3(0,0,0);
 			check_crush = true;
 			crushed = false;
+			mining = false;
 			transform.position = new Vector3(10,1,0);
 			spawner.GetComponent<spawn_map_v2>().Inventory[0] = spawner.GetComponent<spawn_map_v2>().max_inventory;
 			for (i = 1; i < 11; i ++)
@@ -185,6 +186,7 @@ public class Player_Control_v2 : MonoBehaviour {
 		{
 			rigidbody.velocity = new Vector3(0,0,0);
 			teleport = false;
+			mining = false;
 			transform.position = new Vector3(10,1,0);
 		}
 		

@@ -305,7 +305,7 @@ public void Save_Short_Elevators(){
 		}else{
 				short_elevator_string = short_elevator_string + PlayerC.GetComponent<Player_Control_v2>().Short_Ele[check_ladder].transform.position.x;
 		}
-		if(Mathf.Round(PlayerC.GetComponent<Player_Control_v2>().Short_Ele[check_ladder].transform.position.y)*-1 <= 9){short_elevator_string = short_elevator_string + "00"+ Mathf.Abs(Mathf.Round(PlayerC.GetComponent<Player_Control_v2>().Short_Ele[check_ladder].transform.position.y));}
+		if(Mathf.Round(PlayerC.GetComponent<Player_Control_v2>().Short_Ele[check_ladder].transform.position.y)*-1 <= 9){short_elevator_string = short_elevator_string + (Mathf.Round(PlayerC.GetComponent<Player_Control_v2>().Short_Ele[check_ladder].transform.position.y) >= 1 ? "-0" : "00")+ Mathf.Abs(Mathf.Round(PlayerC.GetComponent<Player_Control_v2>().Short_Ele[check_ladder].transform.position.y));}
 		if(Mathf.Round(PlayerC.GetComponent<Player_Control_v2>().Short_Ele[check_ladder].transform.position.y)*-1 >= 10 && Mathf.Round(PlayerC.GetComponent<Player_Control_v2>().Short_Ele[check_ladder].transform.position.y)*-1 <= 99){short_elevator_string = short_elevator_string + "0"+ Mathf.Abs(Mathf.Round(PlayerC.GetComponent<Player_Control_v2>().Short_Ele[check_ladder].transform.position.y));}
 		if(Mathf.Round(PlayerC.GetComponent<Player_Control_v2>().Short_Ele[check_ladder].transform.position.y)*-1 >= 100){short_elevator_string = short_elevator_string + Mathf.Abs(Mathf.Round(PlayerC.GetComponent<Player_Control_v2>().Short_Ele[check_ladder].transform.position.y));}
 		check_ladder = check_ladder + 1;
@@ -322,7 +322,7 @@ public void Save_Long_Elevators(){
 		}else{
 				long_elevator_string = long_elevator_string + PlayerC.GetComponent<Player_Control_v2>().Long_Ele[check_ladder].transform.position.x;
 		}
-		if(Mathf.Round(PlayerC.GetComponent<Player_Control_v2>().Long_Ele[check_ladder].transform.position.y)*-1 <= 9){long_elevator_string = long_elevator_string + "00"+ Mathf.Abs(Mathf.Round(PlayerC.GetComponent<Player_Control_v2>().Long_Ele[check_ladder].transform.position.y));}
+		if(Mathf.Round(PlayerC.GetComponent<Player_Control_v2>().Long_Ele[check_ladder].transform.position.y)*-1 <= 9){long_elevator_string = long_elevator_string + (Mathf.Round(PlayerC.GetComponent<Player_Control_v2>().Long_Ele[check_ladder].transform.position.y) >= 1 ? "-0" : "00")+ Mathf.Abs(Mathf.Round(PlayerC.GetComponent<Player_Control_v2>().Long_Ele[check_ladder].transform.position.y));}
 		if(Mathf.Round(PlayerC.GetComponent<Player_Control_v2>().Long_Ele[check_ladder].transform.position.y)*-1 >= 10 && Mathf.Round(PlayerC.GetComponent<Player_Control_v2>().Long_Ele[check_ladder].transform.position.y)*-1 <= 99){long_elevator_string = long_elevator_string + "0"+ Mathf.Abs(Mathf.Round(PlayerC.GetComponent<Player_Control_v2>().Long_Ele[check_ladder].transform.position.y));}
 		if(Mathf.Round(PlayerC.GetComponent<Player_Control_v2>().Long_Ele[check_ladder].transform.position.y)*-1 >= 100){long_elevator_string = long_elevator_string + Mathf.Abs(Mathf.Round(PlayerC.GetComponent<Player_Control_v2>().Long_Ele[check_ladder].transform.position.y));}
 		check_ladder = check_ladder + 1;
@@ -367,7 +367,7 @@ public void Save_Lanterns(){
 		}else{
 				lantern_string = lantern_string + PlayerC.GetComponent<Player_Control_v2>().laterns[check_ladder].transform.position.x;
 		}
-		if(Mathf.Round(PlayerC.GetComponent<Player_Control_v2>().laterns[check_ladder].transform.position.y)*-1 <= 9){lantern_string = lantern_string + "00"+ Mathf.Abs(Mathf.Round(PlayerC.GetComponent<Player_Control_v2>().laterns[check_ladder].transform.position.y));}
+		if(Mathf.Round(PlayerC.GetComponent<Player_Control_v2>().laterns[check_ladder].transform.position.y)*-1 <= 9){lantern_string = lantern_string + (Mathf.Round(PlayerC.GetComponent<Player_Control_v2>().laterns[check_ladder].transform.position.y) >= 1 ? "-0" : "00")+ Mathf.Abs(Mathf.Round(PlayerC.GetComponent<Player_Control_v2>().laterns[check_ladder].transform.position.y));}
 		if(Mathf.Round(PlayerC.GetComponent<Player_Control_v2>().laterns[check_ladder].transform.position.y)*-1 >= 10 && Mathf.Round(PlayerC.GetComponent<Player_Control_v2>().laterns[check_ladder].transform.position.y)*-1 <= 99){lantern_string = lantern_string + "0"+ Mathf.Abs(Mathf.Round(PlayerC.GetComponent<Player_Control_v2>().laterns[check_ladder].transform.position.y));}
 		if(Mathf.Round(PlayerC.GetComponent<Player_Control_v2>().laterns[check_ladder].transform.position.y)*-1 >= 100){lantern_string = lantern_string + Mathf.Abs(Mathf.Round(PlayerC.GetComponent<Player_Control_v2>().laterns[check_ladder].transform.position.y));}
 		check_ladder = check_ladder + 1;
