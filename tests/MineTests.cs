@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -114,14 +115,19 @@ public class MineTests : Play
 	[Fact]
 	public void LanternLightsTheBricksNearIt()
 	{
-		LoadMine();
+		// 97 lanterns saved far off fill the scene's 100 places but one, which Brick_Control needs empty to stop.
+		LoadMine(lanterns: string.Concat(Enumerable.Repeat("40015", 97)));
 		Brick_Control near = BrickAt(10, -1), far = BrickAt(10, -8);
 		Assert.Equal(0, near.current_obj.renderer.material.color.r);
 		Do(Lantern, "wait 1");
-		Assert.Equal(new Vector3(10, 1.1f, 0.4f).ToString(), Miner.laterns[2].position.ToString());
+		Assert.Equal(new Vector3(10, 1.1f, 0.4f).ToString(), Miner.laterns[99].position.ToString());
 		Assert.Equal(4, Spawner.Inventory[12]);
 		Assert.Equal(0.5f - 2 / 4.5f * 0.5f, near.current_obj.renderer.material.color.r, 4);
 		Assert.Equal(0, far.current_obj.renderer.material.color.r);
+		// One more, then saved and loaded again: all 101 are placed.
+		Do(Lantern, Settings, "tap 640 300", "wait 160", Settings, "tap 640 450", Yes, "wait 2", LoadGame, "wait 30");
+		Assert.Equal(101, Miner.latern_on);
+		Assert.Equal(new Vector3(10, 1, 0.4f).ToString(), Miner.laterns[100].position.ToString());
 	}
 
 	[Fact]
@@ -155,6 +161,9 @@ public class MineTests : Play
 		Assert.InRange(At.y, -2.5f, -1);
 		Do("hold " + Up + " 60");
 		Assert.Equal(0.53f, At.y, 1);
+		// The Down key on the platform mines nothing and throws nothing.
+		Do("key Down 5");
+		Assert.DoesNotContain("Exception", output.ToString());
 		// Off the platform and one row down beside it, the platform comes down to the miner.
 		Do("hold " + Left + " 20", BrickBelow, "wait 100");
 		Assert.Equal(-0.47f, At.y, 2);

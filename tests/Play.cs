@@ -9,7 +9,7 @@ using Xunit;
 // Starts the example's scene in a folder of its own and drives it with the example's commands.
 public abstract class Play : IDisposable
 {
-	readonly TextWriter console = Console.Out;
+	readonly TextWriter console = Console.Out, errors = Console.Error;
 	readonly string folder = Path.Combine(Path.GetTempPath(), "miner-" + Guid.NewGuid());
 	protected readonly StringWriter output = new StringWriter();
 
@@ -23,6 +23,7 @@ public abstract class Play : IDisposable
 		Directory.CreateDirectory(folder);
 		Directory.SetCurrentDirectory(folder);
 		Console.SetOut(output);
+		Console.SetError(output);
 		Engine.Reset();
 		adsManager.instance = null;
 		adsManager.startUp = true;
@@ -32,6 +33,7 @@ public abstract class Play : IDisposable
 	public void Dispose()
 	{
 		Console.SetOut(console);
+		Console.SetError(errors);
 		Directory.SetCurrentDirectory(Path.GetTempPath());
 		Directory.Delete(folder, true);
 	}

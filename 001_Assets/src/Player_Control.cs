@@ -15,31 +15,31 @@ public class Player_Control : MonoBehaviour
 
 	public void OnCollisionEnter( Collision theCollision) {
 	foreach (ContactPoint contact in theCollision.contacts) {
-			if (contact.point.x*100 - Mathf.Round(transform.position.x*100) == 23) {
+			if (Mathf.Round(contact.point.x*100 - transform.position.x*100) == 23) {
 				touch_right = true;
 				Vector3 velocity = rigidbody.velocity;
 				velocity.x = -0.1f;
 				rigidbody.velocity = velocity; 
 			}
-			if (contact.point.x*100 - Mathf.Round(transform.position.x*100) == -23) {
+			if (Mathf.Round(contact.point.x*100 - transform.position.x*100) == -23) {
 				touch_left = true;
 				Vector3 velocity = rigidbody.velocity;
 				velocity.x = 0.1f;
 				rigidbody.velocity = velocity;
 			}
-			if (contact.point.x*100 - Mathf.Round(transform.position.x*100) == 22) {
+			if (Mathf.Round(contact.point.x*100 - transform.position.x*100) == 22) {
 				touch_right = true;
 				Vector3 velocity = rigidbody.velocity;
 				velocity.x = -0.1f;
 				rigidbody.velocity = velocity; 
 			}
-			if (contact.point.x*100 - Mathf.Round(transform.position.x*100) == -22) {
+			if (Mathf.Round(contact.point.x*100 - transform.position.x*100) == -22) {
 				touch_left = true;
 				Vector3 velocity = rigidbody.velocity;
 				velocity.x = 0.1f;
 				rigidbody.velocity = velocity;
 			}
-			if (contact.point.y + 0.5f == Mathf.Round(transform.position.y)) {
+			if (Mathf.Round((contact.point.y + 0.5f)*100) == Mathf.Round(transform.position.y)*100) {
 				current_level = (int)Mathf.Round(transform.position.y);
 				touching_ground = true;
 				touch_right = false;

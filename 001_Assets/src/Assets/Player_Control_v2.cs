@@ -696,7 +696,7 @@ public class Player_Control_v2 : MonoBehaviour {
 	
 	public void Computer_Move()
 	{
-			if(touching_right == true)
+			if(touching_right == true && right_object.GetComponent<Brick_Control>())
 		{
 		if(Input.GetButton("Right"))
 			{
@@ -711,7 +711,7 @@ public class Player_Control_v2 : MonoBehaviour {
 		}
 		
 		
-		if(touching_left == true)
+		if(touching_left == true && left_object.GetComponent<Brick_Control>())
 		{
 		if(Input.GetButton("Left"))
 			{
@@ -725,7 +725,7 @@ public class Player_Control_v2 : MonoBehaviour {
 			}
 		}
 		
-		if(touching_ground == true)
+		if(touching_ground == true && down_object.GetComponent<Brick_Control>())
 		{
 		if(Input.GetButton("Down"))
 			{
@@ -740,7 +740,7 @@ public class Player_Control_v2 : MonoBehaviour {
 		}
 		
 		
-		if(touching_up == true)
+		if(touching_up == true && up_object.GetComponent<Brick_Control>())
 		{
 		if(Input.GetButton("Up"))
 			{
@@ -1082,6 +1082,8 @@ public class Player_Control_v2 : MonoBehaviour {
 				lantern_position = _lantern.position;
 				lantern_position.z = 0.4f;
 				_lantern.position = lantern_position;
+				// A null stays after the last lantern: Brick_Control walks them until it meets one.
+				if(latern_on + 1 >= laterns.Length) System.Array.Resize(ref laterns, laterns.Length * 2);
 				laterns[latern_on] = _lantern;
 				latern_on++;	
 			}
@@ -1107,6 +1109,7 @@ public class Player_Control_v2 : MonoBehaviour {
 					Vector3 elevator_position = _Elevator.position;
 					elevator_position.z = 0;
 					_Elevator.position = elevator_position;
+					if(Short_num >= Short_Ele.Length) System.Array.Resize(ref Short_Ele, Short_Ele.Length * 2);
 					Short_Ele[Short_num] = _Elevator;
 					Short_num++;
 				}
@@ -1132,6 +1135,7 @@ public class Player_Control_v2 : MonoBehaviour {
 				Vector3 elevator2_position = _Elevator2.position;
 				elevator2_position.z = 0;
 				_Elevator2.position = elevator2_position;
+				if(Long_num >= Long_Ele.Length) System.Array.Resize(ref Long_Ele, Long_Ele.Length * 2);
 				Long_Ele[Long_num] = _Elevator2;
 				Long_num++;
 				}
@@ -1177,6 +1181,7 @@ public class Player_Control_v2 : MonoBehaviour {
 				ladder_position = _ladder.position;
 				ladder_position.z = _ladder.position.z + 0.4f;
 				_ladder.position = ladder_position;
+				if(ladder_num >= Ladders.Length) System.Array.Resize(ref Ladders, Ladders.Length * 2);
 				Ladders[ladder_num] = _ladder;
 				ladder_num++;
 				}

@@ -273,6 +273,7 @@ public void Load_Short_Elevators(){
 	fix = Short_Elevator.position;
 		fix.z = 0;
 		Short_Elevator.position = fix;
+	if(PlayerC.GetComponent<Player_Control_v2>().Short_num >= PlayerC.GetComponent<Player_Control_v2>().Short_Ele.Length){System.Array.Resize(ref PlayerC.GetComponent<Player_Control_v2>().Short_Ele, PlayerC.GetComponent<Player_Control_v2>().Short_Ele.Length * 2);}
 	PlayerC.GetComponent<Player_Control_v2>().Short_Ele[PlayerC.GetComponent<Player_Control_v2>().Short_num] = Short_Elevator;
 	PlayerC.GetComponent<Player_Control_v2>().Short_num = PlayerC.GetComponent<Player_Control_v2>().Short_num + 1;
 	ladder_string_check = ladder_string_check + 5;
@@ -290,6 +291,7 @@ public void Load_Long_Elevators(){
 	fix = Long_Elevator.position;
 		fix.z = 0;
 		Long_Elevator.position = fix;
+	if(PlayerC.GetComponent<Player_Control_v2>().Long_num >= PlayerC.GetComponent<Player_Control_v2>().Long_Ele.Length){System.Array.Resize(ref PlayerC.GetComponent<Player_Control_v2>().Long_Ele, PlayerC.GetComponent<Player_Control_v2>().Long_Ele.Length * 2);}
 	PlayerC.GetComponent<Player_Control_v2>().Long_Ele[PlayerC.GetComponent<Player_Control_v2>().Long_num] = Long_Elevator;
 	PlayerC.GetComponent<Player_Control_v2>().Long_num = PlayerC.GetComponent<Player_Control_v2>().Long_num + 1;
 	ladder_string_check = ladder_string_check + 5;
@@ -352,6 +354,7 @@ public void Load_Lanterns(){
 	fix = Lantern.position;
 		fix.z = up;
 		Lantern.position = fix;	
+	if(PlayerC.GetComponent<Player_Control_v2>().latern_on + 1 >= PlayerC.GetComponent<Player_Control_v2>().laterns.Length){System.Array.Resize(ref PlayerC.GetComponent<Player_Control_v2>().laterns, PlayerC.GetComponent<Player_Control_v2>().laterns.Length * 2);}
 	PlayerC.GetComponent<Player_Control_v2>().laterns[PlayerC.GetComponent<Player_Control_v2>().latern_on] = Lantern;
 	PlayerC.GetComponent<Player_Control_v2>().latern_on = PlayerC.GetComponent<Player_Control_v2>().latern_on + 1;
 	ladder_string_check = ladder_string_check + 5;
@@ -393,6 +396,7 @@ public void Load_Ladders(){
 		euler = Ladder.eulerAngles;
 		euler.y = leftright;
 		Ladder.eulerAngles = euler;	
+	if(PlayerC.GetComponent<Player_Control_v2>().ladder_num >= PlayerC.GetComponent<Player_Control_v2>().Ladders.Length){System.Array.Resize(ref PlayerC.GetComponent<Player_Control_v2>().Ladders, PlayerC.GetComponent<Player_Control_v2>().Ladders.Length * 2);}
 	PlayerC.GetComponent<Player_Control_v2>().Ladders[PlayerC.GetComponent<Player_Control_v2>().ladder_num] = Ladder.transform;
 	PlayerC.GetComponent<Player_Control_v2>().ladder_num = PlayerC.GetComponent<Player_Control_v2>().ladder_num + 1;
 	ladder_string_check = ladder_string_check + 5;
@@ -1166,7 +1170,7 @@ public void determine_brick(){
 		}
 		if(random_id >= .92f && random_id <= .93f){
 			brick = gold;
-			brick_id = 6;		
+			brick_id = 10;		
 		}
 		if(random_id >= .93f){
 			brick = rock;
@@ -1187,7 +1191,7 @@ public void determine_brick(){
 		}
 		if(random_id >= .80f && random_id <= .84f){
 			brick = silver;
-			brick_id = 11;		
+			brick_id = 9;		
 		}
 		if(random_id >= .84f && random_id <= .90f){
 			brick = quartz;
@@ -1220,7 +1224,7 @@ public void determine_brick(){
 		}
 		if(random_id >= .80f && random_id <= .85f){
 			brick = silver;
-			brick_id = 11;		
+			brick_id = 9;		
 		}
 		if(random_id >= .89f && random_id <= .90f){
 			brick = diamond;
