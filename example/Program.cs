@@ -27,6 +27,10 @@ public static class Game
 	{
 		string[] word = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if (word.Length == 0) return "";
+		// What each command takes after its name (f a number, i a whole number, s a name); a command that lacks it is not run.
+		string takes = word[0] == "tap" ? "ff" : word[0] == "hold" ? "ffi" : word[0] == "key" ? "si" : word[0] == "wait" ? "i" : "";
+		for (int i = 0; i < takes.Length; i++)
+			if (i + 1 >= word.Length || takes[i] == 'f' && !float.TryParse(word[i + 1], out _) || takes[i] == 'i' && !int.TryParse(word[i + 1], out _)) return Command("?");
 		switch (word[0])
 		{
 			case "tap":
