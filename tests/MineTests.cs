@@ -73,6 +73,13 @@ public class MineTests : Play
 		Assert.False(Miner.mining);
 		Do("key Down 55");
 		Assert.Equal(new[] { 5, 0 }, new[] { Spawner.map[69], Spawner.Inventory[6] });
+		// Under the grass at x=19, mined into the open above, the keys still walk him.
+		Do("key Left 60", "key Up 60");
+		Assert.Equal(5, Spawner.map[18]);
+		float x = At.x;
+		Do("key Right 30");
+		Assert.True(At.x > x);
+		Assert.DoesNotContain("Exception", output.ToString());
 	}
 
 	[Fact]

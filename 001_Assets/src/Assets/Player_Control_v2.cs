@@ -696,7 +696,7 @@ public class Player_Control_v2 : MonoBehaviour {
 	
 	public void Computer_Move()
 	{
-			if(touching_right == true && right_object.GetComponent<Brick_Control>())
+			if(touching_right == true && right_object && right_object.GetComponent<Brick_Control>())
 		{
 		if(Input.GetButton("Right"))
 			{
@@ -711,7 +711,7 @@ public class Player_Control_v2 : MonoBehaviour {
 		}
 		
 		
-		if(touching_left == true && left_object.GetComponent<Brick_Control>())
+		if(touching_left == true && left_object && left_object.GetComponent<Brick_Control>())
 		{
 		if(Input.GetButton("Left"))
 			{
@@ -725,7 +725,7 @@ public class Player_Control_v2 : MonoBehaviour {
 			}
 		}
 		
-		if(touching_ground == true && down_object.GetComponent<Brick_Control>())
+		if(touching_ground == true && down_object && down_object.GetComponent<Brick_Control>())
 		{
 		if(Input.GetButton("Down"))
 			{
@@ -740,7 +740,7 @@ public class Player_Control_v2 : MonoBehaviour {
 		}
 		
 		
-		if(touching_up == true && up_object.GetComponent<Brick_Control>())
+		if(touching_up == true && up_object && up_object.GetComponent<Brick_Control>())
 		{
 		if(Input.GetButton("Up"))
 			{
