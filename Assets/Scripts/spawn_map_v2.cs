@@ -263,13 +263,11 @@ public void Update  (){
 }
 
 public void Load_Short_Elevators(){
-	Vector3 short_elevator_positions;
-	short_elevator_positions = transform.position;
+	Vector3 short_elevator_positions = transform.position;
 	short_elevator_positions.x = int.Parse(short_elevator_string[(int)ladder_string_check] + "" + short_elevator_string[(int)ladder_string_check+1]);
 	short_elevator_positions.y = -1*int.Parse(short_elevator_string[(int)ladder_string_check+2] + "" + short_elevator_string[(int)ladder_string_check+3] + "" + short_elevator_string[(int)ladder_string_check+4]);
 	Transform Short_Elevator = (Transform)Instantiate(Short_Elevator_Prefab, short_elevator_positions, Quaternion.identity);	
-	Vector3 fix;
-	fix = Short_Elevator.position;
+	Vector3 fix = Short_Elevator.position;
 		fix.z = 0;
 		Short_Elevator.position = fix;
 	if(PlayerC.GetComponent<Player_Control_v2>().Short_num >= PlayerC.GetComponent<Player_Control_v2>().Short_Ele.Length){System.Array.Resize(ref PlayerC.GetComponent<Player_Control_v2>().Short_Ele, PlayerC.GetComponent<Player_Control_v2>().Short_Ele.Length * 2);}
@@ -281,13 +279,11 @@ public void Load_Short_Elevators(){
 }
 
 public void Load_Long_Elevators(){
-	Vector3 ladder_positions;
-	ladder_positions = transform.position;
-	ladder_positions.x = int.Parse(long_elevator_string[(int)ladder_string_check] + "" + long_elevator_string[(int)ladder_string_check+1]);
-	ladder_positions.y = -1*int.Parse(long_elevator_string[(int)ladder_string_check+2] + "" + long_elevator_string[(int)ladder_string_check+3] + "" + long_elevator_string[(int)ladder_string_check+4]);
-	Transform Long_Elevator = (Transform)Instantiate(Long_Elevator_Prefab, ladder_positions, Quaternion.identity);	
-	Vector3 fix;
-	fix = Long_Elevator.position;
+	Vector3 long_elevator_positions = transform.position;
+	long_elevator_positions.x = int.Parse(long_elevator_string[(int)ladder_string_check] + "" + long_elevator_string[(int)ladder_string_check+1]);
+	long_elevator_positions.y = -1*int.Parse(long_elevator_string[(int)ladder_string_check+2] + "" + long_elevator_string[(int)ladder_string_check+3] + "" + long_elevator_string[(int)ladder_string_check+4]);
+	Transform Long_Elevator = (Transform)Instantiate(Long_Elevator_Prefab, long_elevator_positions, Quaternion.identity);	
+	Vector3 fix = Long_Elevator.position;
 		fix.z = 0;
 		Long_Elevator.position = fix;
 	if(PlayerC.GetComponent<Player_Control_v2>().Long_num >= PlayerC.GetComponent<Player_Control_v2>().Long_Ele.Length){System.Array.Resize(ref PlayerC.GetComponent<Player_Control_v2>().Long_Ele, PlayerC.GetComponent<Player_Control_v2>().Long_Ele.Length * 2);}
@@ -333,25 +329,18 @@ public void Save_Long_Elevators(){
 }	
 
 public void Load_Lanterns(){
-	Vector3 ladder_positions;
-	ladder_positions = transform.position;
-	ladder_positions.x = int.Parse(lantern_string[(int)ladder_string_check] + "" + lantern_string[(int)ladder_string_check+1]);
-	ladder_positions.y = -1*int.Parse(lantern_string[(int)ladder_string_check+2] + "" + lantern_string[(int)ladder_string_check+3] + "" + lantern_string[(int)ladder_string_check+4]);
-	Transform Lantern = (Transform)Instantiate(Lantern_Prefab, ladder_positions, Quaternion.identity);	
-	Vector3 euler;
-	int leftright;
-	euler = Lantern.eulerAngles;
+	Vector3 lantern_positions = transform.position;
+	lantern_positions.x = int.Parse(lantern_string[(int)ladder_string_check] + "" + lantern_string[(int)ladder_string_check+1]);
+	lantern_positions.y = -1*int.Parse(lantern_string[(int)ladder_string_check+2] + "" + lantern_string[(int)ladder_string_check+3] + "" + lantern_string[(int)ladder_string_check+4]);
+	Transform Lantern = (Transform)Instantiate(Lantern_Prefab, lantern_positions, Quaternion.identity);	
+	Vector3 euler = Lantern.eulerAngles;
 		euler.x = 270;
 		Lantern.eulerAngles = euler;
-		leftright = 180;
 		euler = Lantern.eulerAngles;
-		euler.y = leftright;
+		euler.y = 180;
 		Lantern.eulerAngles = euler;
-		float up;
-		up = Lantern.position.z+.4f;
-	Vector3 fix;
-	fix = Lantern.position;
-		fix.z = up;
+	Vector3 fix = Lantern.position;
+		fix.z = Lantern.position.z+.4f;
 		Lantern.position = fix;	
 	if(PlayerC.GetComponent<Player_Control_v2>().latern_on + 1 >= PlayerC.GetComponent<Player_Control_v2>().laterns.Length){System.Array.Resize(ref PlayerC.GetComponent<Player_Control_v2>().laterns, PlayerC.GetComponent<Player_Control_v2>().laterns.Length * 2);}
 	PlayerC.GetComponent<Player_Control_v2>().laterns[PlayerC.GetComponent<Player_Control_v2>().latern_on] = Lantern;
@@ -379,21 +368,17 @@ public void Save_Lanterns(){
 }
 
 public void Load_Ladders(){
-	Vector3 ladder_positions;
-	ladder_positions = transform.position;
+	Vector3 ladder_positions = transform.position;
 	ladder_positions.x = int.Parse(ladder_string[(int)ladder_string_check] + "" + ladder_string[(int)ladder_string_check+1]);
 	ladder_positions.y = -1*int.Parse(ladder_string[(int)ladder_string_check+2] + "" + ladder_string[(int)ladder_string_check+3] + "" + ladder_string[(int)ladder_string_check+4]);
 	ladder_positions.y = ladder_positions.y - 0.03f;
 	ladder_positions.z = 0.4f;
 	Transform Ladder = (Transform)Instantiate(Ladder_Prefab, ladder_positions, Quaternion.identity);	
-	Vector3 euler;
-	int leftright;
-	euler = Ladder.eulerAngles;
+	Vector3 euler = Ladder.eulerAngles;
 		euler.x = 270;
 		Ladder.eulerAngles = euler;
-		leftright = 180;
 		euler = Ladder.eulerAngles;
-		euler.y = leftright;
+		euler.y = 180;
 		Ladder.eulerAngles = euler;	
 	if(PlayerC.GetComponent<Player_Control_v2>().ladder_num >= PlayerC.GetComponent<Player_Control_v2>().Ladders.Length){System.Array.Resize(ref PlayerC.GetComponent<Player_Control_v2>().Ladders, PlayerC.GetComponent<Player_Control_v2>().Ladders.Length * 2);}
 	PlayerC.GetComponent<Player_Control_v2>().Ladders[PlayerC.GetComponent<Player_Control_v2>().ladder_num] = Ladder.transform;
