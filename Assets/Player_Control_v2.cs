@@ -167,14 +167,13 @@ public class Player_Control_v2 : MonoBehaviour {
 		
 		if(crushed == true)
 		{
-			int i;
 			rigidbody.velocity = new Vector3(0,0,0);
 			check_crush = true;
 			crushed = false;
 			mining = false;
 			transform.position = new Vector3(10,1,0);
 			spawner.GetComponent<spawn_map_v2>().Inventory[0] = spawner.GetComponent<spawn_map_v2>().max_inventory;
-			for (i = 1; i < 11; i ++)
+			for (int i = 1; i < 11; i ++)
 			{
 				spawner.GetComponent<spawn_map_v2>().Inventory[i] = 0;
 			}
@@ -192,90 +191,90 @@ public class Player_Control_v2 : MonoBehaviour {
 		
 		
 			//CHECKING FOR LADDER OBJECT IN FRONT
-		RaycastHit hit;
+		RaycastHit forward_hit;
 		
 		on_ladder = false;
 		
 		Debug.DrawRay(transform.position, transform.forward * 100, Color.green);
-		if (Physics.Raycast (transform.position, (transform.forward), out hit))
+		if (Physics.Raycast (transform.position, (transform.forward), out forward_hit))
        		{
-       			if(hit.transform.name == "Ladder(Clone)")
+       			if(forward_hit.transform.name == "Ladder(Clone)")
    					{
    						on_ladder = true;
-   						ladder_differnece = hit.transform.position.y - transform.position.y;
+   						ladder_differnece = forward_hit.transform.position.y - transform.position.y;
    					}
         	}
 			
-			RaycastHit hit1;
+			RaycastHit down_hit;
 		
 		on_elevator = false;
 		
 		Debug.DrawRay(transform.position, -transform.up * 100, Color.green);
-		if (Physics.Raycast (transform.position, -(transform.up), out hit1))
+		if (Physics.Raycast (transform.position, -(transform.up), out down_hit))
        		{
-   					down_object = hit1.transform;
-   					if(hit1.transform.name == "Elevator_Platform")
+   					down_object = down_hit.transform;
+   					if(down_hit.transform.name == "Elevator_Platform")
    					{
    						on_elevator = true;
-   						current_elevator = hit1.transform;
+   						current_elevator = down_hit.transform;
    					}
    				
-   				if(Mathf.Round((transform.position.y - hit1.point.y)*100) == 3)
+   				if(Mathf.Round((transform.position.y - down_hit.point.y)*100) == 3)
    				{
    					touching_ground = true;
    				}
-   				if(Mathf.Round((transform.position.y - hit1.point.y)*100) >= 3.1f)
+   				if(Mathf.Round((transform.position.y - down_hit.point.y)*100) >= 3.1f)
    				{
    					touching_ground = false;
    				}
    		}
    		
    		
-   		RaycastHit hit2;
+   		RaycastHit right_hit;
 		
 		Debug.DrawRay(transform.position, transform.right * 100, Color.green);
-		if (Physics.Raycast (transform.position, (transform.right), out hit2))
+		if (Physics.Raycast (transform.position, (transform.right), out right_hit))
        		{
-   					right_object = hit2.transform;
-   				if(Mathf.Round((transform.position.x - hit2.point.x)*100) >= -40)
+   					right_object = right_hit.transform;
+   				if(Mathf.Round((transform.position.x - right_hit.point.x)*100) >= -40)
    				{
    					touching_right = true;
    				}
-   				if(Mathf.Round((transform.position.x - hit2.point.x)*100) <= -39.9f)
+   				if(Mathf.Round((transform.position.x - right_hit.point.x)*100) <= -39.9f)
    				{
    					touching_right = false;
    				}
    		}
    		
    		
-   		RaycastHit hit3;
+   		RaycastHit left_hit;
 		
 		Debug.DrawRay(transform.position, -transform.right * 100, Color.green);
-		if (Physics.Raycast (transform.position, -(transform.right), out hit3))
+		if (Physics.Raycast (transform.position, -(transform.right), out left_hit))
        		{
-   					left_object = hit3.transform;
-   				if(Mathf.Round((transform.position.x - hit3.point.x)*100) <= 30)
+   					left_object = left_hit.transform;
+   				if(Mathf.Round((transform.position.x - left_hit.point.x)*100) <= 30)
    				{
    					touching_left = true;
    				}
-   				if(Mathf.Round((transform.position.x - hit3.point.x)*100) >= 29.9f)
+   				if(Mathf.Round((transform.position.x - left_hit.point.x)*100) >= 29.9f)
    				{
    					touching_left = false;
    				}
    		}
    		
    		
-   		RaycastHit hit4;
+   		RaycastHit up_hit;
 		
 		Debug.DrawRay(transform.position, transform.up * 100, Color.green);
-		if (Physics.Raycast (transform.position, (transform.up), out hit4))
+		if (Physics.Raycast (transform.position, (transform.up), out up_hit))
        		{
-   					up_object = hit4.transform;
-   				if(Mathf.Round((transform.position.y - hit4.point.y)*100) == -97)
+   					up_object = up_hit.transform;
+   				if(Mathf.Round((transform.position.y - up_hit.point.y)*100) == -97)
    				{
    					touching_up = true;
    				}
-   				if(Mathf.Round((transform.position.y - hit4.point.y)*100) <= -98)
+   				if(Mathf.Round((transform.position.y - up_hit.point.y)*100) <= -98)
    				{
    					touching_up = false;
    				}
@@ -1100,12 +1099,12 @@ public class Player_Control_v2 : MonoBehaviour {
 					spawner.GetComponent<spawn_map_v2>().Inventory[15] =
 					spawner.GetComponent<spawn_map_v2>().Inventory[15] - 1;
 					
-					Vector3 place2 = transform.position;
-					place2.y = place2.y + 0.03f;
+					Vector3 place = transform.position;
+					place.y = place.y + 0.03f;
 					
-					place2.x = Mathf.Round(place2.x);
-					place2.y = Mathf.Round(place2.y);
-					Transform _Elevator = (Transform)Instantiate(short_elevator, place2, Quaternion.identity);
+					place.x = Mathf.Round(place.x);
+					place.y = Mathf.Round(place.y);
+					Transform _Elevator = (Transform)Instantiate(short_elevator, place, Quaternion.identity);
 					Vector3 elevator_position = _Elevator.position;
 					elevator_position.z = 0;
 					_Elevator.position = elevator_position;
@@ -1126,17 +1125,17 @@ public class Player_Control_v2 : MonoBehaviour {
 				spawner.GetComponent<spawn_map_v2>().Inventory[16] =
 				spawner.GetComponent<spawn_map_v2>().Inventory[16] - 1;
 				
-				Vector3 place3 = transform.position;
-				place3.y = place3.y + 0.03f;
+				Vector3 place = transform.position;
+				place.y = place.y + 0.03f;
 				
-				place3.x = Mathf.Round(place3.x);
-				place3.y = Mathf.Round(place3.y);
-				Transform _Elevator2 = (Transform)Instantiate(long_elevator, place3, Quaternion.identity);
-				Vector3 elevator2_position = _Elevator2.position;
-				elevator2_position.z = 0;
-				_Elevator2.position = elevator2_position;
+				place.x = Mathf.Round(place.x);
+				place.y = Mathf.Round(place.y);
+				Transform _Elevator = (Transform)Instantiate(long_elevator, place, Quaternion.identity);
+				Vector3 elevator_position = _Elevator.position;
+				elevator_position.z = 0;
+				_Elevator.position = elevator_position;
 				if(Long_num >= Long_Ele.Length) System.Array.Resize(ref Long_Ele, Long_Ele.Length * 2);
-				Long_Ele[Long_num] = _Elevator2;
+				Long_Ele[Long_num] = _Elevator;
 				Long_num++;
 				}
 			}
@@ -1164,11 +1163,11 @@ public class Player_Control_v2 : MonoBehaviour {
 				spawner.GetComponent<spawn_map_v2>().Inventory[13] =
 				spawner.GetComponent<spawn_map_v2>().Inventory[13] - 1;
 				
-			Vector3 place1 = transform.position;
-			place1.y = place1.y + 0.33f;
-			place1.x = Mathf.Round(place1.x);
-			place1.y = Mathf.Round(place1.y) - 0.5f;
-				Transform _ladder = (Transform)Instantiate(ladder, place1, Quaternion.identity);
+			Vector3 place = transform.position;
+			place.y = place.y + 0.33f;
+			place.x = Mathf.Round(place.x);
+			place.y = Mathf.Round(place.y) - 0.5f;
+				Transform _ladder = (Transform)Instantiate(ladder, place, Quaternion.identity);
 				Vector3 ladder_angles = _ladder.eulerAngles;
 				ladder_angles.x = 270;
 				_ladder.eulerAngles = ladder_angles;
@@ -1203,11 +1202,11 @@ public class Player_Control_v2 : MonoBehaviour {
 				spawner.GetComponent<spawn_map_v2>().Inventory[14] =
 				spawner.GetComponent<spawn_map_v2>().Inventory[14] - 1;
 				
-				Vector3 place4 = transform.position;
-				place4.x = Mathf.Round(place4.x);
-				place4.y = Mathf.Round(place4.y);
-				place4.z = 0;
-				Transform _dynamyte = (Transform)Instantiate(dynamyte, place4, Quaternion.identity);
+				Vector3 place = transform.position;
+				place.x = Mathf.Round(place.x);
+				place.y = Mathf.Round(place.y);
+				place.z = 0;
+				Transform _dynamyte = (Transform)Instantiate(dynamyte, place, Quaternion.identity);
 				current_dynamyte = _dynamyte;
 				}
 			}
