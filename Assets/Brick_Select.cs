@@ -26,24 +26,24 @@ public class Brick_Select : MonoBehaviour
 	public void Update () {
 		if (PlayerC.GetComponent<Player_Control_v2>().store_av == false) {
 			int touchCount = Input.touchCount;
-			Touch lastTouch = default(Touch);
+			Touch firstTouch = default(Touch);
 			if (touchCount >= 1) {
-				lastTouch = Input.GetTouch(0);
+				firstTouch = Input.GetTouch(0);
 			}
-			Touch currentTouch = default(Touch);
+			Touch secondTouch = default(Touch);
 			if (touchCount > 1) {
-				currentTouch = Input.GetTouch(1);
+				secondTouch = Input.GetTouch(1);
 			}
 			
 			if (spawner.GetComponent<spawn_map_v2>().inventory_open == false && spawner.GetComponent<spawn_map_v2>().settings == false) {
 				
 				// Touch Control
 				
-				if (lastTouch.position.x <= Screen.width - 180 * sf_width && lastTouch.position.x >= 180 * sf_width && lastTouch.position.y >= 150 * sf_height && lastTouch.position.y <= Screen.height - 100 * sf_height)
+				if (firstTouch.position.x <= Screen.width - 180 * sf_width && firstTouch.position.x >= 180 * sf_width && firstTouch.position.y >= 150 * sf_height && firstTouch.position.y <= Screen.height - 100 * sf_height)
 				{
-					if (lastTouch.phase == TouchPhase.Ended)
+					if (firstTouch.phase == TouchPhase.Ended)
 						{
-							Ray ray = Camera.main.ScreenPointToRay(lastTouch.position);
+							Ray ray = Camera.main.ScreenPointToRay(firstTouch.position);
 							RaycastHit hit = new RaycastHit();
 						if (Physics.Raycast(ray, out hit)) {
 							select_pos = hit.point;
@@ -52,14 +52,14 @@ public class Brick_Select : MonoBehaviour
 						}
 					}
 				}
-				if (currentTouch.position.x >= 180 * sf_width && currentTouch.position.x <= Screen.width - 180 * sf_width && currentTouch.position.y >= 150 * sf_height && currentTouch.position.y <= Screen.height - 100 * sf_height)
+				if (secondTouch.position.x >= 180 * sf_width && secondTouch.position.x <= Screen.width - 180 * sf_width && secondTouch.position.y >= 150 * sf_height && secondTouch.position.y <= Screen.height - 100 * sf_height)
 				{
-					if (currentTouch.phase == TouchPhase.Ended)
+					if (secondTouch.phase == TouchPhase.Ended)
 						{
-							Ray ray2 = Camera.main.ScreenPointToRay(currentTouch.position);
-							RaycastHit hit2 = new RaycastHit();
-						if (Physics.Raycast(ray2, out hit2)) {
-							select_pos = hit2.point;
+							Ray ray = Camera.main.ScreenPointToRay(secondTouch.position);
+							RaycastHit hit = new RaycastHit();
+						if (Physics.Raycast(ray, out hit)) {
+							select_pos = hit.point;
 							select_pos.z = -0.6f;
 							round_pos();
 						}
