@@ -134,16 +134,16 @@ public class Brick_Control : MonoBehaviour
 						Destroy(current_obj.gameObject);
 					}
 					spawn = false;
-					Transform managers = (Transform)Instantiate(mesh_change, transform.position, Quaternion.identity);
-					managers.parent = transform;
-					Vector3 angles = managers.transform.eulerAngles;
+					Transform mesh = (Transform)Instantiate(mesh_change, transform.position, Quaternion.identity);
+					mesh.parent = transform;
+					Vector3 angles = mesh.eulerAngles;
 					angles.x = -90;
-					managers.transform.eulerAngles = angles;
-					angles = managers.transform.eulerAngles;
+					mesh.eulerAngles = angles;
+					angles = mesh.eulerAngles;
 					angles.y = 180;
-					managers.transform.eulerAngles = angles;
-					managers.renderer.material = obj_material;
-					current_obj = managers;
+					mesh.eulerAngles = angles;
+					mesh.renderer.material = obj_material;
+					current_obj = mesh;
 				}
 				
 		// Normal Brick

@@ -18,7 +18,7 @@ public class Dynamyte_Control : MonoBehaviour
 		if (timer >= 3) {
 			PlayerC.GetComponent<Player_Control_v2>().dynamyte_laid = true;
 			if (explode == true) {
-				Transform managers = (Transform)Instantiate(Expolsion, transform.position, Quaternion.identity);
+				Instantiate(Expolsion, transform.position, Quaternion.identity);
 				explode = false;
 			}
 		}
